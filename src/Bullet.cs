@@ -69,6 +69,7 @@ public class Bullet : ExecuteOnCollision
     protected override void HandleCollisionEnter(Collider2D col)
     {
         explosionEffect.Play();
+        AudioManager.Instance.PlayExplosionClip();
 
         if (_isFromPlayer)
         {

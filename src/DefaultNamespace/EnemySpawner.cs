@@ -1,5 +1,4 @@
 using System;
-using DefaultNamespace.ScriptableObjects;
 using Unity.Mathematics;
 using UnityEngine;
 

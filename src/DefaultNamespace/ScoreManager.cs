@@ -1,0 +1,12 @@
+namespace DefaultNamespace
+{
+    public class ScoreManager : MonoSingleton<ScoreManager>
+    {
+        public int score;
+
+        public void AddScore(int amount)
+        {
+            score += amount;
+        }
+    }
+}
