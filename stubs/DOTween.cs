@@ -166,18 +166,10 @@ namespace DG.Tweening
             });
 
         public static Tween DOColor(this SpriteRenderer target, Color endValue, float duration) =>
-            To(duration, () =>
-            {
-                var start = target.color;
-                return t => target.color = Color.Lerp(start, endValue, t);
-            });
+            ToColor(() => target.color, c => target.color = c, endValue, duration);
 
         public static Tween DOColor(this TMP_Text target, Color endValue, float duration) =>
-            To(duration, () =>
-            {
-                var start = target.color;
-                return t => target.color = Color.Lerp(start, endValue, t);
-            });
+            ToColor(() => target.color, c => target.color = c, endValue, duration);
 
         public static Tween DOShakePosition(this Transform target, float duration, float strength, int vibrato) =>
             Shake(duration, strength, vibrato, new Vector3(1, 1, 0), () => target.localPosition, v => target.localPosition = v);
@@ -187,6 +179,13 @@ namespace DG.Tweening
 
         private static Tween To(float duration, Func<Action<float>> begin) =>
             DOTween.Add(new Tween { duration = duration, begin = begin });
+
+        private static Tween ToColor(Func<Color> get, Action<Color> set, Color endValue, float duration) =>
+            To(duration, () =>
+            {
+                var start = get();
+                return t => set(Color.Lerp(start, endValue, t));
+            });
 
         /// <summary>
         /// Takes a new random offset vibrato times a second; the offsets fade out to the start value.

@@ -163,6 +163,7 @@ public class JobTests
 
         Assert.Equal("Attack", State(enemy));
         Assert.Equal(90, PlayerHealth);
+        Assert.InRange(enemy.GetDistanceWithTarget(), 0.95f, 1);
         PlayerUnit.GetComponent<Rigidbody2D>().position = new Vector2(-5, 0);
         Frame();
         Assert.Equal("Chase", State(enemy));
