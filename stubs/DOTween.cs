@@ -85,7 +85,7 @@ namespace DG.Tweening
     {
         internal static readonly List<Tween> tweens = new();
 
-        public static Sequence Sequence() => Add(new Sequence { ease = Ease.Linear });
+        public static Sequence Sequence() => Add(new Sequence());
 
         /// <summary>A killed tween stays where it is and calls OnKill, not OnComplete.</summary>
         public static void Kill(object id)

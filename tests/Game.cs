@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using DefaultNamespace;
 using UnityEngine;
@@ -51,12 +50,5 @@ public static class Game
 
     public static int Logged(string text) => Regex.Matches(_log.ToString(), Regex.Escape(text)).Count;
 
-    public static T Field<T>(object target, string name)
-    {
-        for (var type = target.GetType(); ; type = type.BaseType)
-        {
-            var field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (field != null) return (T)field.GetValue(target);
-        }
-    }
+    public static T Field<T>(object target, string name) => (T)GameScenes.Field(target, name).GetValue(target);
 }

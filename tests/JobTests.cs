@@ -291,8 +291,7 @@ public class JobTests
         zone.SetActive(false);
         zone.transform.position = new Vector3(5, 5);
         var detector = zone.AddComponent<CollisionDetector>();
-        typeof(CollisionDetector).GetField("_layerMask", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-            .SetValue(detector, new LayerMask { value = 1 << GameScenes.EnemyLayer });
+        GameScenes.Set(detector, "_layerMask", new LayerMask { value = 1 << GameScenes.EnemyLayer });
         var events = zone.AddComponent<ExecuteUnityEventOnCollision>();
         events.detector = detector;
         events.OnColliderEnter = new UnityEvent<Collider2D>();

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using DefaultNamespace;
 using UnityEngine;
 using Xunit;
@@ -74,7 +73,7 @@ public class RuleTests
     public void SpawnIntervalShrinksButNeverBelowItsMinimum()
     {
         Load(spawning: true);
-        typeof(Player).GetField("health", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(PlayerUnit, 1e6f);
+        GameScenes.Set(PlayerUnit, "health", 1e6f);
         EnemySpawner.Instance.SpawnerSpawnTime = new Vector2(100, 100);
         Wait(20);
         var spawned = All<BaseEnemy>().Length;
