@@ -146,9 +146,9 @@ public class BaseEnemy : Unit
         _currentHealth -= damage;
         TakeDamageEffect();
         
-        // Death needs health strictly below zero: with 100 health and 10 damage per hit, the tenth
-        // hit leaves 0 and the eleventh kills.
-        if (_currentHealth < 0)
+        // Death comes once health reaches zero: with 100 health and 10 damage per hit, the tenth
+        // hit kills.
+        if (_currentHealth <= 0)
         {
             _stateMachine.SetState("Dead");
         }

@@ -21,11 +21,13 @@ public class EnemyHitEffect : MonoBehaviour
 
     public void PlayHitEffect()
     {
-        // Resetting first keeps repeated hits from growing from an already enlarged, tinted state.
+        // Killing the running effect and resetting first keeps repeated hits from growing from an
+        // already enlarged, tinted state.
+        DOTween.Kill(this);
         transform.localScale = originalScale;
         spriteRenderer.color = originalColor;
         
-        Sequence sequence = DOTween.Sequence();
+        Sequence sequence = DOTween.Sequence().SetId(this);
         // Flash and grow over half of effectDuration, then fade back over fadeOutDuration. The
         // defaults take 0.25 + 0.5 = 0.75 s.
         sequence.Append(spriteRenderer.DOColor(hitColor, effectDuration / 2));

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Linq;
 using DG.Tweening;
 using DefaultNamespace;
 using TMPro;
@@ -114,10 +115,9 @@ public class Player : Unit
         // Damage lands 0.8 s in, during the one-second grow-and-spin tween.
         yield return new WaitForSeconds(.8f);
 
-        // Every collider within radius 6 counts toward the MegaHit threshold of 3, not only
-        // enemies.
+        // Only enemies within radius 6 count toward the MegaHit threshold of 3.
         Collider2D[] enemyColliders = Physics2D.OverlapCircleAll(transform.position, 6f);
-        if (enemyColliders.Length >= 3)
+        if (enemyColliders.Count(col => col.TryGetComponent(out BaseEnemy _)) >= 3)
         {
             HitTextManager.Instance.MegaHit();
         }
@@ -161,8 +161,8 @@ public class Player : Unit
         base.GetDamage(damage);
         if (isDead) return;
         health -= damage;
-        // Death needs health strictly below zero; exactly 0 survives.
-        if (health < 0)
+        // Death comes once health reaches zero.
+        if (health <= 0)
         {
             Die();
         }

@@ -12,6 +12,7 @@ public class WeaponController : MonoBehaviour
     [SerializeField] private GameObjectPool _bulletPool;
     
     bool _isAutoGunFiring;
+    private Coroutine _autoGunCoroutine;
 
     [SerializeField] private float _turnSpeed;
 
@@ -44,9 +45,10 @@ public class WeaponController : MonoBehaviour
     private void HandleStartPrimaryShoot()
     {
         _isAutoGunFiring = true;
-        // Each press starts a new loop; a quick release and press can leave two loops firing while
-        // the flag is true again.
-        StartCoroutine(AutoGunShoot(_primaryWeaponData));
+        // Each press starts a new loop in place of the last, so a quick release and press never
+        // leaves two loops firing.
+        if (_autoGunCoroutine != null) StopCoroutine(_autoGunCoroutine);
+        _autoGunCoroutine = StartCoroutine(AutoGunShoot(_primaryWeaponData));
     }
 
     private void HandleEndPrimaryShoot()
@@ -88,10 +90,9 @@ public class WeaponController : MonoBehaviour
 
         for (int i = 0; i < data.bulletCount; i++)
         {
-            // Pellets are spaced by spread / count, e.g. 30 degrees over 5 pellets gives 6 degrees
-            // apart, starting at -15, so the last sits at +9 before jitter. A bulletCount of zero
-            // skips the loop.
-            var offsetPerSpread = data.spreadAngle / data.bulletCount;
+            // Pellets are spaced by spread / (count - 1), e.g. 30 degrees over 5 pellets gives 7.5
+            // degrees apart, from -15 to +15 before jitter. A bulletCount of zero skips the loop.
+            var offsetPerSpread = data.spreadAngle / Mathf.Max(data.bulletCount - 1, 1);
             var angleOffset = i * offsetPerSpread - (data.spreadAngle / 2) + Random.Range(- data.spreadAngleOffset, data.spreadAngleOffset);
 
             // The offset is applied in world z on top of the gun's current rotation.

@@ -95,6 +95,14 @@ public class JobTests
         Assert.All(All<Bullet>(), b => Assert.Equal(15, Field<Rigidbody2D>(b, "rb2D").velocity.x, 1));
         Wait(0.5f);
         Assert.Equal(shots, Logged("Sound: bullet"));
+
+        Press("Fire1");
+        Frame();
+        Release("Fire1");
+        Frame();
+        Press("Fire1");
+        Wait(0.45f);
+        Assert.InRange(Logged("Sound: bullet") - shots, 5, 7);
     }
 
     [Fact]
@@ -111,7 +119,7 @@ public class JobTests
         var angles = All<Bullet>().Where(b => Field<BulletData>(b, "_bulletData").damage == 20)
             .Select(b => Mathf.Atan2(b.transform.right.y, b.transform.right.x) * Mathf.Rad2Deg).ToArray();
         Assert.Equal(5, angles.Length);
-        Assert.InRange(angles.Max() - angles.Min(), 20, 28);
+        Assert.InRange(angles.Max() - angles.Min(), 26, 34);
         Assert.Equal(1, Logged("Player has fired the weapon Shotgun!"));
         Assert.Equal(5, Logged("Sound: shotGun at volume 0.2"));
         Wait(0.5f);
@@ -340,7 +348,7 @@ public class JobTests
         Assert.Equal(new[]
         {
             "changed A", "enter A", "exit A", "changed B", "enter B", "update B", "exit B", "changed A", "enter A",
-            "exit A", "update A"
+            "exit A"
         }, machine.Owner);
         Assert.Equal(0, machine.StateCount);
     }

@@ -47,12 +47,12 @@ public class RuleTests
     }
 
     [Fact]
-    public void DeathNeedsHealthBelowZeroAndTheDeadTakeNoDamage()
+    public void DeathComesAtZeroHealthAndTheDeadTakeNoDamage()
     {
         Load();
         var enemy = Spawn(s => s.NormalGuyPool, 4, 0);
         Frame();
-        enemy.GetDamage(100);
+        enemy.GetDamage(99);
         Assert.Equal("Idle", State(enemy));
         enemy.GetDamage(1);
         Assert.Equal("Dead", State(enemy));
@@ -61,11 +61,11 @@ public class RuleTests
         Wait(0.6f);
         Assert.Equal(100, ScoreManager.Instance.score);
 
-        PlayerUnit.GetDamage(100);
+        PlayerUnit.GetDamage(99);
         Assert.True(UiManager.Instance.isGamePlaying);
         PlayerUnit.GetDamage(1);
         PlayerUnit.GetDamage(1);
-        Assert.Equal(-1, PlayerHealth);
+        Assert.Equal(0, PlayerHealth);
         Assert.Equal(1, Logged("GAME OVER!!!"));
     }
 

@@ -160,6 +160,7 @@ namespace UnityEngine
 
         public static float Atan2(float y, float x) => MathF.Atan2(y, x);
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
+        public static int Max(int a, int b) => a > b ? a : b;
     }
 
     public static class Random

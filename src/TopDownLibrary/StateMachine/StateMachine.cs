@@ -81,8 +81,9 @@ namespace TopDownLibrary.StateMachine
         public void Abort()
         {
             _current?.OnExit(this);
-            // The current state is kept after clearing, so OnUpdate still reaches it until a new
-            // state is set.
+            // The exited state is dropped with the rest, so OnUpdate and the next SetState don't
+            // reach it again.
+            _current = null;
             _states.Clear();
         }
 
