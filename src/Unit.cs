@@ -46,8 +46,8 @@ public class Unit : MonoBehaviour
     public void LookAt(Vector2 lookPosition)
     {
         // A target exactly level on x counts as this side, so the sprite keeps its initial flip.
-        var lookToTheLeft = lookPosition.x - transform.position.x >= 0;
-        _graphics.flipX = lookToTheLeft ? _initialFlipX : !_initialFlipX;
+        var lookToTheRight = lookPosition.x - transform.position.x >= 0;
+        _graphics.flipX = lookToTheRight ? _initialFlipX : !_initialFlipX;
     }
 
     public Animator GetAnimator()
