@@ -33,8 +33,7 @@ public class EnemyChaseState : State<BaseEnemy>
         float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
         // Subtracting 90 degrees points the local up axis, not the right axis, at the target. Lerp
         // clamps its factor: 0.02 × 180 = 3.6 becomes 1, a full turn in one call.
-        Quaternion targetRotation = Quaternion.Lerp(owner.transform.rotation, Quaternion.Euler(0f, 0f, angle - 90f), Time.fixedDeltaTime * owner.rotationSpeed);
-        owner.transform.rotation = targetRotation;
+        owner.transform.rotation = Quaternion.Lerp(owner.transform.rotation, Quaternion.Euler(0f, 0f, angle - 90f), Time.fixedDeltaTime * owner.rotationSpeed);
     }
 
     public override void OnExit(StateMachine<BaseEnemy> stateMachine)

@@ -81,8 +81,7 @@ namespace DefaultNamespace
             var x = UnityEngine.Random.Range(SpawnBordersX.x, SpawnBordersX.y);
             var y = UnityEngine.Random.Range(SpawnBordersY.x, SpawnBordersY.y);
 
-            Vector2 position = new(x, y);
-            return position;
+            return new Vector2(x, y);
         }
 
         private GameObjectPool GetRandomEnemyPool()
